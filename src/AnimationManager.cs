@@ -12,7 +12,7 @@ public class AnimationManager : MonoBehaviour
 	{
 		foreach (var listener in AnimationListeners)
 		{
-			
+			listener.PlayAnimation(throwType);
 		}
 	}
 }

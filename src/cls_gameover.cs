@@ -28,5 +28,6 @@ public class cls_gameover : MonoBehaviour {
 			_star = 0;
 		}
 		_singleton = FindObjectOfType<cls_singleton_game>();
+		_go_star.SendMessage("SetStar", _star, SendMessageOptions.DontRequireReceiver);
 	}
 }

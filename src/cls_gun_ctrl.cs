@@ -151,6 +151,7 @@ public class cls_gun_ctrl : MonoBehaviour
 		if (!state_move) {
 			return;
 						}
+		_count_marble_btn++;
 		_sound_manager.Play_Sound (Sound.click); 
 		Vector3 pos_lanch =	GameObject.FindWithTag("btn2").transform.position;
 		
