@@ -69,13 +69,13 @@ namespace UnityEngine
 		public T GetStatic<T>(string field) where T : new() => new T();
 	}
 
-	// The activity: the signed-in player comes from the settings PLAYER_NAME and PLAYER_EMAIL.
+	// The activity (getName, getEmail): the signed-in player comes from the settings PLAYER_NAME and PLAYER_EMAIL.
 	public class AndroidJavaObject
 	{
 		public void Call(string method, params object[] args) =>
 			Console.WriteLine("activity: " + (method == "showDialogGame" ? "the exit dialog shows" : method == "showFullAdsNormal" ? "the full-screen ad shows" : method));
 
 		public T Call<T>(string method, params object[] args) =>
-			(T)(object)(Environment.GetEnvironmentVariable(method == "getName" ? "PLAYER_NAME" : method == "getEmail" ? "PLAYER_EMAIL" : method) ?? "");
+			(T)(object)(Environment.GetEnvironmentVariable(method == "getName" ? "PLAYER_NAME" : "PLAYER_EMAIL") ?? "");
 	}
 }

@@ -49,7 +49,7 @@ namespace UnityEngine
 
 	public static class Input { public static Vector3 mousePosition; }
 
-	public static class Time { public static float time, deltaTime, timeScale = 1; }
+	public static class Time { public static float time, timeScale = 1; }
 
 	public static class PlayerPrefs
 	{
@@ -286,8 +286,7 @@ namespace UnityEngine
 		public static void Frame(float seconds = 1 / 30f)
 		{
 			frame++;
-			Time.deltaTime = seconds * Time.timeScale;
-			Time.time += Time.deltaTime;
+			Time.time += seconds * Time.timeScale;
 			foreach (MonoBehaviour m in scripts.ToArray())
 				if (!m.started && !m.destroyed) { m.started = true; Call(m, "Start", GameObject.none); }
 			foreach (MonoBehaviour m in scripts.ToArray())
