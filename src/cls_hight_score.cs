@@ -88,9 +88,8 @@ public class cls_hight_score : MonoBehaviour {
 		
 		if(!string.IsNullOrEmpty(_str_total))
 		{
-			// Pages hold 30 entries: a count of 65 gives 65 / 30 + 1 = 3 pages; an exact multiple
-			// like 60 also gives 3.
-			_total = (int.Parse(_str_total)/30) + 1;
+			// Pages hold 30 entries: a count of 65 gives (65 + 29) / 30 = 3 pages; 60 gives 2.
+			_total = (int.Parse(_str_total) + 29) / 30;
 		}
 		
 		if(_next && _stt_load < _total)

@@ -59,6 +59,17 @@ public class LeaderboardTests : Play, IDisposable
 	}
 
 	[Fact]
+	public void Leaderboard_StopsAtTheLastFullPage()
+	{
+		server = new ScoreServer(url);
+		Post(60);
+		Start("highscore");
+		Do("wait 0.1", "send scores LoadMore true", "wait 0.1", "send scores LoadMore true", "wait 0.1");
+		Assert.Equal(30, Rows);
+		Assert.Equal("31 p30 300", Row(31));
+	}
+
+	[Fact]
 	public void Leaderboard_WithoutServerOffersReload()
 	{
 		Start("highscore");
