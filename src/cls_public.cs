@@ -42,7 +42,7 @@ public class cls_public : MonoBehaviour {
 	{
 		if (Application.platform == RuntimePlatform.Android) {
 			AndroidJavaClass myAD = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject activity = (AndroidJavaObject)myAD.GetStatic<AndroidJavaObject>("currentActivity");
+			AndroidJavaObject activity = myAD.GetStatic<AndroidJavaObject>("currentActivity");
 			activity.Call("showDialogGame");
 		}
 		
@@ -53,7 +53,7 @@ public class cls_public : MonoBehaviour {
 		if (Application.platform == RuntimePlatform.Android) {
 			print ("abc");
 			AndroidJavaClass myAD = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject activity = (AndroidJavaObject)myAD.GetStatic<AndroidJavaObject>("currentActivity");
+			AndroidJavaObject activity = myAD.GetStatic<AndroidJavaObject>("currentActivity");
 			activity.Call("showFullAdsNormal");
 		}
 	}
@@ -66,7 +66,7 @@ public class cls_public : MonoBehaviour {
 		string email = string.Empty;
 		if (Application.platform == RuntimePlatform.Android) {
 			AndroidJavaClass myAD = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject activity = (AndroidJavaObject)myAD.GetStatic<AndroidJavaObject>("currentActivity");
+			AndroidJavaObject activity = myAD.GetStatic<AndroidJavaObject>("currentActivity");
 			email = activity.Call<string>("getEmail");
 		}
 		return email;
@@ -80,7 +80,7 @@ public class cls_public : MonoBehaviour {
 		string txt = string.Empty;
 		if (Application.platform == RuntimePlatform.Android) {
 			AndroidJavaClass myAD = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject activity = (AndroidJavaObject)myAD.GetStatic<AndroidJavaObject>("currentActivity");
+			AndroidJavaObject activity = myAD.GetStatic<AndroidJavaObject>("currentActivity");
 			txt = activity.Call<string>("getName");
 		}
 		return txt;
