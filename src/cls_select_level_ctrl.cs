@@ -6,7 +6,7 @@ public class cls_select_level_ctrl : MonoBehaviour
 		/// <summary>
 		/// This is the number of pages, found as page1 to page3.
 		/// </summary>
-		private const int max_ground = 3;
+		private const int max_group = 3;
 		public int _max_level_complete ;
 		private int _max_level;
 		public int _current_group = 1;
@@ -16,13 +16,13 @@ public class cls_select_level_ctrl : MonoBehaviour
 		{
 				_max_level_complete = PlayerPrefs.GetInt ("max_level_complete");
 
-				// A group outside 1..max_ground falls back to the first page.
-				if (_current_group <= 0 || _current_group > max_ground) {
+				// A group outside 1..max_group falls back to the first page.
+				if (_current_group <= 0 || _current_group > max_group) {
 						_current_group = 1;
 				}
 
 				// Every page is hidden, and then only the current one scales in.
-				for (int i = 1; i <= max_ground; i++) {
+				for (int i = 1; i <= max_group; i++) {
 						GameObject.Find ("page" + i).transform.localScale = Vector3.zero;
 				}
 
@@ -41,9 +41,9 @@ public class cls_select_level_ctrl : MonoBehaviour
 
 		private IEnumerator change (int value)
 		{
-				// A move happens only if the target stays within 1..max_ground. For example, +1 on
+				// A move happens only if the target stays within 1..max_group. For example, +1 on
 				// page 3 does nothing.
-				if (_current_group + value > 0 && _current_group + value <= max_ground) {
+				if (_current_group + value > 0 && _current_group + value <= max_group) {
 						iTween.ScaleTo (GameObject.Find ("page" + _current_group), Vector3.zero, 0.5f);
 						_current_group = _current_group + value;
 						// The old page finishes its 0.5 s shrink before the new one grows.
