@@ -58,7 +58,7 @@ public class cls_select_level_ctrl : MonoBehaviour
 				case 1:
 						btn_pre.transform.localScale = Vector3.zero;
 						break;
-				case 3:
+				case max_group:
 						btn_next.transform.localScale = Vector3.zero;
 						break;
 				default:
