@@ -84,8 +84,6 @@ public class cls_hight_score : MonoBehaviour {
 	
 	void LoadMore(bool _next = true)
 	{
-		int _temp = _stt_load;
-		
 		if(!string.IsNullOrEmpty(_str_total))
 		{
 			// Pages hold 30 entries: a count of 65 gives (65 + 29) / 30 = 3 pages; 60 gives 2.
@@ -131,8 +129,6 @@ public class cls_hight_score : MonoBehaviour {
 			// Rank across pages: entry i = 4 on page 3 is 4 + 1 + 2 * 30 = 65.
 			_go.name = "item" + (i+1 + ((_stt_load-1)*30));
 			
-			cls_public _public = new cls_public();
-		
 			if (_stt_load == 1) {
 				_go.GetComponentsInChildren<UILabel>()[0].text = (i+1).ToString();
 			}else {
