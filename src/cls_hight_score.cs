@@ -16,7 +16,7 @@ public class cls_hight_score : MonoBehaviour {
 	public string _str_total;
 	public int _total = 1;
 	
-	private bool ttLoad;
+	private bool state_load;
 	private GameObject _go_loading;
 	
 	/// <summary>
@@ -71,7 +71,7 @@ public class cls_hight_score : MonoBehaviour {
 					}
 					
 					// LoadList runs from Update on the main thread once this flag is set.
-					ttLoad = true;
+					state_load = true;
 			}
 		}
 	}
@@ -140,7 +140,7 @@ public class cls_hight_score : MonoBehaviour {
 			
 		}
 		_dir.Clear();
-		ttLoad = false;
+		state_load = false;
 		
 		_go_root_grid.GetComponent<UIGrid>().Reposition();
 		
@@ -154,7 +154,7 @@ public class cls_hight_score : MonoBehaviour {
 	
 	void Update ()
 	{
-		if (ttLoad){
+		if (state_load){
 			LoadList();
 		}
 	}
